@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
-using Game;
 using TMPro;
 
 public class UIShowBikeWnd : MonoBehaviour
@@ -28,7 +27,7 @@ public class UIShowBikeWnd : MonoBehaviour
 
     }
 
-    public void ShowCar(int bikeID, bool showSale)
+    public void ShowCar(int bikeID, bool showSale = false)
     {
         gameObject.SetActive(true);
         buyBike = showSale;

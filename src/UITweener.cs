@@ -61,7 +61,7 @@ public class UITweener : MonoBehaviour
 		/// <summary>
 		/// The object is deactivated only when the tween completes and deactivateLater was passed.
 		/// </summary>
-		public void MoveOut (float delay, bool deactivateLater)
+		public void MoveOut (float delay = 0, bool deactivateLater = true)
 		{
 				_deactivateLater = deactivateLater;
 				Hashtable ht = new Hashtable ();
@@ -75,7 +75,7 @@ public class UITweener : MonoBehaviour
 				iTween.MoveTo (gameObject, ht);
 		}
 
-		public void MoveIn (float delay, bool activateFirst, bool blockButtons)
+		public void MoveIn (float delay, bool activateFirst = true, bool blockButtons = true)
 		{
 				// The object is activated before tweening so the move can run.
 				if (activateFirst) {

@@ -1,0 +1,5 @@
+public enum AlphaTweenType
+{
+    None,
+    ToOne
+}

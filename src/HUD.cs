@@ -1,0 +1,41 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The level's head-up display; the race that drives it is not part of these scripts.
+/// </summary>
+public class HUD : MonoBehaviour
+{
+    private static HUD _instance;
+    public UIBackground backGround;
+    public GameObject ratePanel;
+
+    public static HUD instance
+    {
+        get { return _instance; }
+    }
+
+    void Awake()
+    {
+        _instance = this;
+    }
+
+    public void ControlBGisActive(bool isAct)
+    {
+        backGround.GetComponent<Image>().raycastTarget = isAct;
+        backGround.isActive = isAct;
+    }
+
+    public void ShowRate(bool show)
+    {
+        ratePanel.SetActive(show);
+    }
+
+    /// <summary>
+    /// Called once the diamond pack the HUD asked for has been paid: the purchase is over.
+    /// </summary>
+    public void BuyDiamond()
+    {
+        PlayerData.instance.hudIsBuyingDiamond = false;
+    }
+}

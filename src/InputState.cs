@@ -1,0 +1,6 @@
+public enum InputState
+{
+    Down,
+    On,
+    Up
+}

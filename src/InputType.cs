@@ -1,0 +1,7 @@
+public enum InputType
+{
+    None,
+    Touch,
+    Mouse1,
+    Mouse2
+}

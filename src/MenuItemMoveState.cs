@@ -1,0 +1,6 @@
+public enum MenuItemMoveState
+{
+    Inside,
+    Outside,
+    Moving
+}

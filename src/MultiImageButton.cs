@@ -1,0 +1,8 @@
+using UnityEngine.UI;
+
+/// <summary>
+/// A button whose images all follow its interactable state.
+/// </summary>
+public class MultiImageButton : Button
+{
+}

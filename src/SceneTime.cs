@@ -1,0 +1,6 @@
+public enum SceneTime
+{
+    Day,
+    Dusk,
+    Night
+}

@@ -1,0 +1,8 @@
+public enum UIControlState
+{
+    Entry,
+    Main,
+    GameMode,
+    Garage,
+    Level
+}

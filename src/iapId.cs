@@ -1,0 +1,4 @@
+public enum iapId
+{
+    Novicepackage = 21
+}

@@ -1,0 +1,84 @@
+// Stand-in for the Unity engine (UnityEngine): the built-in components and assets the scripts use.
+// Nothing is drawn or played: each holds the state a script sets and reads back.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour { }
+
+    public struct AnimatorStateInfo
+    {
+        public float normalizedTime { get; internal set; }
+    }
+
+    /// <summary>Every state plays a one second clip from the moment the animator is enabled.</summary>
+    public class Animator : Behaviour
+    {
+        private float _enabledAt;
+
+        public string lastTrigger { get; private set; }
+
+        internal override void OnEnabledChanged()
+        {
+            if (enabled)
+            {
+                _enabledAt = Time.time;
+            }
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return new AnimatorStateInfo { normalizedTime = Time.time - _enabledAt };
+        }
+
+        public void SetTrigger(string name)
+        {
+            lastTrigger = name;
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public bool isPlaying { get; private set; }
+
+        public void Play() { isPlaying = true; }
+
+        public void Stop() { isPlaying = false; }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+
+        public void Play() { isPlaying = true; }
+
+        public void Stop() { isPlaying = false; }
+    }
+
+    public class Material : Object
+    {
+        readonly Dictionary<string, Vector2> _offsets = new Dictionary<string, Vector2>();
+
+        public void SetTextureOffset(string name, Vector2 value) { _offsets[name] = value; }
+
+        public Vector2 GetTextureOffset(string name)
+        {
+            Vector2 value;
+            return _offsets.TryGetValue(name, out value) ? value : new Vector2(0, 0);
+        }
+    }
+
+    /// <summary>Art is missing: a sprite is a blank placeholder known by its name.</summary>
+    public class Sprite : Object
+    {
+        public Sprite() { }
+
+        public Sprite(string name) { this.name = name; }
+    }
+
+    public struct UIVertex
+    {
+        public Vector3 position;
+        public Color32 color;
+    }
+}

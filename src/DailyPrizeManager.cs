@@ -29,6 +29,15 @@ public class DailyPrizeManager : MonoBehaviour
     }
 
     /// <summary>
+    /// The game's start, once a run: the first start is recorded and the login streak counted.
+    /// </summary>
+    void Start()
+    {
+        PlayerData.instance.firstStartTime = DateTime.UtcNow;
+        PlayerData.instance.CalcContinueStartDay();
+    }
+
+    /// <summary>
     /// Columns: id, title, gold, diamond.
     /// </summary>
     void LoadDailyPrizeCfgs()

@@ -205,7 +205,7 @@ public class PlayerData
         {
             if (PlayerPrefs.HasKey(FIRST_START_TIME_KEY))
             {
-                float temp = PlayerPrefs.GetFloat(FIRST_START_TIME_KEY);
+                long temp = long.Parse(PlayerPrefs.GetString(FIRST_START_TIME_KEY));
                 return DateTime.FromFileTimeUtc((long)temp);
             }
             else
@@ -222,8 +222,8 @@ public class PlayerData
                 instance.goldPackageTime = System.DateTime.Now;
                 instance.freeCoinTime = System.DateTime.Now.AddHours(-24);
                 instance.freeCoinIntervalTime = System.DateTime.Now;
-                PlayerPrefs.SetFloat(FIRST_START_TIME_KEY, value.ToFileTimeUtc());
-                PlayerPrefs.SetFloat(LAST_START_TIME_KEY, value.ToFileTimeUtc());
+                PlayerPrefs.SetString(FIRST_START_TIME_KEY, value.ToFileTimeUtc().ToString());
+                PlayerPrefs.SetString(LAST_START_TIME_KEY, value.ToFileTimeUtc().ToString());
             }
         }
     }
@@ -233,7 +233,7 @@ public class PlayerData
         {
             if (PlayerPrefs.HasKey(LAST_START_TIME_KEY))
             {
-                float temp = PlayerPrefs.GetFloat(LAST_START_TIME_KEY);
+                long temp = long.Parse(PlayerPrefs.GetString(LAST_START_TIME_KEY));
                 return DateTime.FromFileTimeUtc((long)temp);
             }
             else
@@ -246,7 +246,7 @@ public class PlayerData
             int daySpan = (value - lastPlayDay).Days;
             if (daySpan > 0)
             {
-                PlayerPrefs.SetFloat(LAST_START_TIME_KEY, value.ToFileTimeUtc());
+                PlayerPrefs.SetString(LAST_START_TIME_KEY, value.ToFileTimeUtc().ToString());
             }
         }
     }
@@ -258,7 +258,7 @@ public class PlayerData
         {
             if (PlayerPrefs.HasKey(SPECAIL_PACKAGE_TIME_KEY))
             {
-                float temp = PlayerPrefs.GetFloat(SPECAIL_PACKAGE_TIME_KEY);
+                long temp = long.Parse(PlayerPrefs.GetString(SPECAIL_PACKAGE_TIME_KEY));
                 return DateTime.FromFileTimeUtc((long)temp);
             }
             else
@@ -268,7 +268,7 @@ public class PlayerData
         }
         set
         {
-            PlayerPrefs.SetFloat(SPECAIL_PACKAGE_TIME_KEY, value.ToFileTimeUtc());
+            PlayerPrefs.SetString(SPECAIL_PACKAGE_TIME_KEY, value.ToFileTimeUtc().ToString());
         }
     }
 
@@ -294,7 +294,7 @@ public class PlayerData
         {
             if (PlayerPrefs.HasKey(FREE_COIN_TIME_KEY))
             {
-                float temp = PlayerPrefs.GetFloat(FREE_COIN_TIME_KEY);
+                long temp = long.Parse(PlayerPrefs.GetString(FREE_COIN_TIME_KEY));
                 return DateTime.FromFileTimeUtc((long)temp);
             }
             else
@@ -304,7 +304,7 @@ public class PlayerData
         }
         set
         {
-            PlayerPrefs.SetFloat(FREE_COIN_TIME_KEY, value.ToFileTimeUtc());
+            PlayerPrefs.SetString(FREE_COIN_TIME_KEY, value.ToFileTimeUtc().ToString());
         }
     }
     public DateTime freeCoinIntervalTime
@@ -313,7 +313,7 @@ public class PlayerData
         {
             if (PlayerPrefs.HasKey(FREE_COIN_INTERVAL_TIME_KEY))
             {
-                float temp = PlayerPrefs.GetFloat(FREE_COIN_INTERVAL_TIME_KEY);
+                long temp = long.Parse(PlayerPrefs.GetString(FREE_COIN_INTERVAL_TIME_KEY));
                 return DateTime.FromFileTimeUtc((long)temp);
             }
             else
@@ -323,7 +323,7 @@ public class PlayerData
         }
         set
         {
-            PlayerPrefs.SetFloat(FREE_COIN_INTERVAL_TIME_KEY, value.ToFileTimeUtc());
+            PlayerPrefs.SetString(FREE_COIN_INTERVAL_TIME_KEY, value.ToFileTimeUtc().ToString());
         }
     }
     private ObscuredInt _totalFreeCoin;
@@ -959,7 +959,7 @@ public class PlayerData
         {
             if (PlayerPrefs.HasKey(Gold_PACKAGE_TIME_KEY))
             {
-                float temp = PlayerPrefs.GetFloat(Gold_PACKAGE_TIME_KEY);
+                long temp = long.Parse(PlayerPrefs.GetString(Gold_PACKAGE_TIME_KEY));
                 return DateTime.FromFileTimeUtc((long)temp);
             }
             else
@@ -969,7 +969,7 @@ public class PlayerData
         }
         set
         {
-            PlayerPrefs.SetFloat(Gold_PACKAGE_TIME_KEY, value.ToFileTimeUtc());
+            PlayerPrefs.SetString(Gold_PACKAGE_TIME_KEY, value.ToFileTimeUtc().ToString());
         }
     }
 

@@ -30,7 +30,6 @@ public class AlneNorAd : MonoBehaviour
 
     public bool HasVideo(int page)
     {
-        Debug.Log("Ad: HasVideo(" + page + ") = true");
         return true;
     }
 

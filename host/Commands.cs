@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The host's commands, one a line, each echoed:
-///   call [OBJECT:]Type.Method [args]   what a button's OnClick or an animation event does
+///   call [OBJECT:]Type.Method [args]   what a button's OnClick or an animation event does (a vector: X,Y,Z)
 ///   click OBJECT                       presses the Button on that object (if active and interactable)
 ///   toggle OBJECT                      flips the Toggle on that object
 ///   key KEY                            a key press (A, I, O, Escape)
@@ -204,6 +204,11 @@ public class Commands
         {
             return Enum.Parse(type, text);
         }
+        if (type == typeof(Vector3))
+        {
+            float[] xyz = text.Split(',').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+            return new Vector3(xyz[0], xyz[1], xyz.Length > 2 ? xyz[2] : 0);
+        }
         return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
@@ -283,6 +288,11 @@ public class Commands
             Slider slider = selectable as Slider;
             Toggle toggle = selectable as Toggle;
             sb.AppendLine(slider != null ? ", value " + slider.value.ToString("0.###", CultureInfo.InvariantCulture) : toggle != null ? ", isOn " + toggle.isOn : "");
+        }
+        ScrollRect scroll = go.GetComponent<ScrollRect>();
+        if (scroll != null)
+        {
+            sb.AppendLine("  ScrollRect: horizontal position " + scroll.horizontalNormalizedPosition.ToString("0.###", CultureInfo.InvariantCulture));
         }
         Animator animator = go.GetComponent<Animator>();
         if (animator != null)

@@ -51,9 +51,13 @@ public class SceneBuilder
         Component c = go.AddComponent(type);
         _made.Add(c);
         // What a scene's object carries beside these scripts.
-        if ((c is UIBackground || c is UIScaler) && go.GetComponent<Image>() == null)
+        if ((c is UIBackground || c is UIScaler || c is UIImageFade) && go.GetComponent<Image>() == null)
         {
             go.AddComponent<Image>();
+        }
+        if (c is UIImageFade)
+        {
+            ((UIImageFade)c).image = go.GetComponent<Image>();
         }
         return c;
     }

@@ -97,13 +97,23 @@ public static class Scenes
         Transform t = ui.transform;
         ui.backGround = b.Child<UIBackground>(t, "backGround");
         ui.settingWindow = SceneBuilder.Node("settingWindow", t, false);
+        // The settings window's close button hides the window (a call the scene makes on the object).
+        b.Child<Button>(ui.settingWindow.transform, "btnCloseSetting").onClick.AddListener(() => ui.settingWindow.SetActive(false));
         ui.NoviceIapPanel = Panel(b, t, "NoviceIapPanel", ScreenOrientation.Top);
+        // The novice pack's price and buy button: an IapNode that names its pack.
+        IapNode novice = b.Child<IapNode>(ui.NoviceIapPanel.transform, "noviceIapNode");
+        novice.specailIap = IapManager.noviceID;
+        novice.buyBtn = b.Child<Button>(novice.transform, "buyBtn_noviceIapNode");
         ui.SpecialIapPanel = b.Child<UIScaler>(t, "SpecialIapPanel", false);
         b.Add<UISpeciaIapPanel>(ui.SpecialIapPanel.gameObject);
         ui.ipaWnd = Panel(b, t, "ipaWnd", ScreenOrientation.Bottom);
         ui.freeGoldsWnd = b.Child<UICommonWnd>(t, "freeGoldsWnd", false);
         ui.DoubleAwardWnd = b.Child<UICommonWnd>(t, "DoubleAwardWnd", false);
         ui.PayBackWnd = b.Child<UICommonWnd>(t, "PayBackWnd", false);
+        ui.PayBackWnd.txtPaySucss = b.Child<Text>(ui.PayBackWnd.transform, "txtPaySucss");
+        ui.PayBackWnd.txtPaySucss.text = "PAYMENT SUCCESSFUL";
+        ui.PayBackWnd.txtPayFail = b.Child<Text>(ui.PayBackWnd.transform, "txtPayFail");
+        ui.PayBackWnd.txtPayFail.text = "PAYMENT FAILED";
         ui.BuyCarNeedGoldWnd = b.Child<UICommonWnd>(t, "BuyCarNeedGoldWnd", false);
         ui.commonWnd = b.Child<UICommonWnd>(t, "commonWnd", false);
         ui.exitWnd = b.Child<UICommonWnd>(t, "exitWnd", false);
@@ -150,6 +160,11 @@ public static class Scenes
         controller.entryTouchPanel = SceneBuilder.Node("entryTouchPanel", canvas);
         controller.lblTouchToStart = b.Child<Text>(controller.entryTouchPanel.transform, "lblTouchToStart");
         controller.lblTouchToStart.text = "TOUCH TO START";
+        b.Add<Gradient>(controller.lblTouchToStart.gameObject);
+        // A glow behind the title that spreads from nothing; UIImageFade takes its OnFade.
+        UISpread glow = b.Child<UISpread>(controller.entryTouchPanel.transform, "entryGlow");
+        glow.transform.localScale = Vector3.zero;
+        b.Add<UIImageFade>(glow.gameObject);
 
         b.FillAll();
         Off(main.commonBackground.gameObject, main.newBieArrow, main.newBieArrow1, main.newBieArrow2, main.tipLevelUp, garage.guideUpAttribute, garage.guideBuyMotor,
@@ -182,11 +197,19 @@ public static class Scenes
         main.spacialIapObj = b.Child<Animator>(top, "spacialIapObj").gameObject;
         main.goldPackageObj = b.Child<Animator>(top, "goldPackageObj").gameObject;
         main.goldPackagetempOjb = SceneBuilder.Node("goldPackagetempOjb", top, new Vector3(200, 0, 0));
+        main.txtNoviceTime = b.Child<Text>(top, "txtNoviceTime");
+        main.txtSpecialTime = b.Child<Text>(top, "txtSpecialTime");
+        main.txtGoldPackageTime = b.Child<Text>(top, "txtGoldPackageTime");
         UIADButton freeCoins = b.Child<UIADButton>(top, "freeCoinsObj");
         freeCoins.button = b.Add<MultiImageButton>(freeCoins.gameObject);
+        freeCoins.button.onClick.AddListener(main.OpenFreeGolds);
         main.freeCoinsObj = freeCoins.gameObject;
         main.BtnBack = b.Child<MultiImageButton>(t, "BtnBack");
         main.BtnSetting = b.Child<MultiImageButton>(top, "BtnSetting");
+        UIPlaySound click = b.Add<UIPlaySound>(main.BtnSetting.gameObject);
+        click.sound = b.Add<AudioSource>(main.BtnSetting.gameObject);
+        main.BtnSetting.onClick.AddListener(click.PlaySound);
+        main.BtnSetting.onClick.AddListener(main.OpenSettingWnd);
         main.BtnAdd = b.Child<MultiImageButton>(top, "BtnAdd");
         main.BtnGarage = b.Child<MultiImageButton>(main.bottomPanel.transform, "BtnGarage");
         main.challengeGo = b.Child<MultiImageButton>(main.gameModelPanel.transform, "challengeGo").gameObject;
@@ -208,7 +231,8 @@ public static class Scenes
             group.groupIndex = page;
             for (int i = 1; i <= 10; i++)
             {
-                b.Child<LevelNode>(group.transform, "Level_" + (page * 10 + i));
+                LevelNode node = b.Child<LevelNode>(group.transform, "Level_" + (page * 10 + i));
+                node.btn = b.Add<Button>(node.gameObject);
             }
         }
         UISlider dots = b.Child<UISlider>(levels, "levelSlider");
@@ -222,6 +246,7 @@ public static class Scenes
         {
             UIDailyItem item = b.Child<UIDailyItem>(daily.itemsPanel.transform, "day" + (i + 1));
             item.btnTake = b.Child<Button>(item.transform, "btnTake" + (i + 1)).gameObject;
+            item.btnTake.GetComponent<Button>().onClick.AddListener(item.OnTake);
         }
         return main;
     }
@@ -238,6 +263,15 @@ public static class Scenes
         infos.content = SceneBuilder.Node("content", scroll.transform).transform;
         infos.nodeTemplate = b.Child<GarageNode>(t, "nodeTemplate", false);
         infos.nodeTemplate.Btn = b.Add<Button>(infos.nodeTemplate.gameObject);
+        infos.nodeTemplate.redDot = SceneBuilder.Node("redDot", infos.nodeTemplate.transform, false);
+        // The buy button and the prices show only on a locked bike; the guide's price is part of its guide.
+        garage.lockPanel = SceneBuilder.Node("lockPanel", t);
+        garage.btnBuy = SceneBuilder.Node("btnBuy", garage.lockPanel.transform);
+        garage.noviceObj = SceneBuilder.Node("noviceObj", garage.lockPanel.transform);
+        garage.txtPrice = b.Child<Text>(garage.noviceObj.transform, "txtPrice");
+        garage.txtNoviceTip = b.Child<Text>(garage.lockPanel.transform, "txtNoviceTip");
+        garage.guideUpAttribute = SceneBuilder.Node("guideUpAttribute", t);
+        garage.txtGuidePrice = b.Child<Text>(garage.guideUpAttribute.transform, "txtGuidePrice");
         garage.levelUpPanel = SceneBuilder.Node("levelUpPanel", t);
         garage.upgradeItems = new VehicleUpgradeItem[3];
         garage.attrBars = new UIEnergyBar[3];
@@ -245,6 +279,8 @@ public static class Scenes
         {
             garage.attrBars[i] = b.Child<UIEnergyBar>(t, "attrBar" + i);
             garage.upgradeItems[i] = b.Child<VehicleUpgradeItem>(garage.levelUpPanel.transform, "upgradeItem" + i);
+            garage.upgradeItems[i].btnLevelUp = SceneBuilder.Node("btnLevelUp", garage.upgradeItems[i].transform);
+            garage.upgradeItems[i].txtConsume = b.Child<Text>(garage.upgradeItems[i].btnLevelUp.transform, "txtConsume");
         }
         garage.leveupEffect = SceneBuilder.Node("leveupEffect", t).transform;
         b.Child<ParticleSystem>(garage.leveupEffect, "ParticleSystem");
@@ -271,6 +307,7 @@ public static class Scenes
         foreach (IapNode node in shop.GetComponentsInChildren<IapNode>(true))
         {
             node.specailIap = node.name == "motorkey_Iap" ? IapManager.addKeyID : node.name == "motorlife_Iap" ? IapManager.addLifeId : 0;
+            node.buyBtn = b.Child<Button>(node.transform, "buyBtn_" + node.name);
         }
     }
 
@@ -284,6 +321,10 @@ public static class Scenes
         UIManager ui = BuildWindows(b, canvas);
         LevelLoding loading = b.Child<LevelLoding>(canvas, "loadingPanel");
         ui.loadingPanel = loading.transform;
+        // A four-frame strip on the loading screen, one frame a quarter of the texture.
+        UIAnimation strip = b.Child<UIAnimation>(loading.transform, "loadingStrip");
+        strip.image = b.Add<Image>(strip.gameObject);
+        strip.offset = new[] { 0f, 0.25f, 0.5f, 0.75f };
 
         HUD hud = b.Child<HUD>(canvas, "HUD");
         hud.ratePanel = SceneBuilder.Node("ratePanel", hud.transform, false);
@@ -291,6 +332,7 @@ public static class Scenes
         settlement.background = hud.backGround = b.Child<UIBackground>(canvas, "settlementBackground");
         settlement.bottomButtons = Panel(b, settlement.transform, "bottomButtons", ScreenOrientation.Bottom);
         settlement.levelupPanel = Panel(b, settlement.transform, "levelupPanel", ScreenOrientation.Top);
+        settlement.blinkLigtht = b.Child<Image>(settlement.transform, "blinkLigtht").gameObject;
         UIAdapater adapter = b.Child<UIAdapater>(canvas, "UIAdapater");
         adapter.settlement = settlement;
         adapter.hud = hud;

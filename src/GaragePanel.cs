@@ -571,10 +571,10 @@ public class GaragePanel : MonoBehaviour {
 
         PlayerData.instance.Save();
 
+		Refresh (_curId);
+
         VehicleInfo boughtInfo = PlayerData.instance.GetBoughtVehicle(_curId);
         attrBars[attrIndex].Show((int)boughtInfo.attrLevel[attrIndex], _curVehicleCfg.startAttr[attrIndex], _curVehicleCfg.maxAttr[attrIndex], _curVehicleCfg.maxLevelAttr[attrIndex], attrIndex, true);
-
-		Refresh (_curId);
 
 
 	}

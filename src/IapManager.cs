@@ -194,7 +194,7 @@ public class IapManager : MonoBehaviour
       
         LevelInfo levelInfo = LevelManager.instance.GetLevelFromGroup(PlayerData.instance.curLevel);
         int needGold = 0; 
-            if (bestBikeId == VehicleManager.instance._vehicleInfos.Count + 1)
+            if (bestBikeId == VehicleManager.instance._vehicleInfos.Count)
             {
                 int upLevel = (int)bestBikeInfo.attrLevel[0];
                  VehicleLevelUpInfo levelUpInfo = VehicleManager.instance.GetLevelUpInfo(bestBikeId, upLevel + 1);
@@ -488,6 +488,7 @@ public class IapManager : MonoBehaviour
                     VehicleCfgInfo info = VehicleManager.instance.GetFreeVehicleInfo();
 
                     UIManager.instance.freeBkeWnd.ShowCar(Language.instance.GetText(96), Language.instance.GetText(99), Language.instance.GetText(101), info.id, TryFreeBkeState.Buy);  
+                    PlayerData.instance.BuyFreeBike = false;
                 }
                 else
                 {
@@ -666,7 +667,7 @@ public class IapManager : MonoBehaviour
                 GaragePanel.instance.RefreshMotorLife();
             }
         }
-        else if (infoID >= 11 && infoID <= 16)
+        else if (infoID >= 11 && infoID <= 20)
         {
             //推荐广告使用道具后 bools 置否
             if (infoID == 11)
@@ -712,7 +713,7 @@ public class IapManager : MonoBehaviour
                 UIManager.instance.recommendWindow.gameObject.SetActive(false);
                 PlayerData.instance.isRecommontBuy = false;
             }
-            else
+            else if (infoID <= 16)
             { 
                 IapInfos.instance.NoPromotionIap();
             }

@@ -23,6 +23,11 @@ public class IapNode : MonoBehaviour
     void Start ()
     {
         buyBtn.onClick.AddListener(OnEnterIap);
+        // The novice panel's node names its pack; no other script fills it.
+        if (specailIap == IapManager.noviceID)
+        {
+            Init(IapManager.instance.GetIapInfoFromID(specailIap));
+        }
     }
 
     public void Init(IapInfo iapInfo)

@@ -673,6 +673,8 @@ public class MainPanel : MonoBehaviour
             freeCoinsObj.SetActive(false);
         }
 
+        // A round popped up above has just been given its end time.
+        TimeSpan = PlayerData.instance.specailPackageTime - DateTime.Now;
         if (PlayerData.instance.showSpecialIapIcon)
         {
             spacialIapObj.SetActive(true);

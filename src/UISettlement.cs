@@ -362,6 +362,7 @@ public class UISettlement : MonoBehaviour
             if(win && PlayerData.instance.curLevel <= LevelManager.instance.curLevel.group && PlayerData.instance.curLevel < 60)
             {
                 PlayerData.instance.curLevel = LevelManager.instance.curLevel.group + 1;
+                PlayerData.instance.UnlockLevel(PlayerData.instance.curLevel);
             }
 		}
 

@@ -26,6 +26,8 @@ public static class TestGame
     public static void Restart()
     {
         EngineHost.Log = TextWriter.Null;
+        // The old run's objects go first: their OnDestroy may reach PlayerData.instance, which would load the old save.
+        EngineHost.Reset();
         // What a new process starts without: the game's and the billing plug-in's static state.
         typeof(PlayerData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         UIController.controlState = UIControlState.Entry;

@@ -333,6 +333,10 @@ public static class Scenes
         settlement.bottomButtons = Panel(b, settlement.transform, "bottomButtons", ScreenOrientation.Bottom);
         settlement.levelupPanel = Panel(b, settlement.transform, "levelupPanel", ScreenOrientation.Top);
         settlement.blinkLigtht = b.Child<Image>(settlement.transform, "blinkLigtht").gameObject;
+        Transform levelup = settlement.levelupPanel.transform;
+        settlement.txtLevelupGold = b.Child<Text>(levelup, "txtLevelupGold");
+        settlement.txtLevelupDiamond = b.Child<Text>(levelup, "txtLevelupDiamond");
+        settlement.txtLevelupLevel = b.Child<Text>(levelup, "txtLevelupLevel");
         UIAdapater adapter = b.Child<UIAdapater>(canvas, "UIAdapater");
         adapter.settlement = settlement;
         adapter.hud = hud;
@@ -341,6 +345,8 @@ public static class Scenes
         trees.treePrefab = Resources.Load<GameObject>("tree").transform;
         trees.stonePrefab = Resources.Load<GameObject>("stone").transform;
         trees.housePrefab = Resources.Load<GameObject>("house").transform;
+        // Counts that fit the 4 x 4 grid of a side: at most 14 tree pairs, a stone and a house.
+        trees.maxTreeCount = 15;
         b.Child<Gesture>(null, "GestureDetection");
         b.Child<UIFloatNumberManager>(canvas, "UIFloatNumberManager");
         b.Child<UIShaker>(canvas, "UIShaker");

@@ -46,13 +46,16 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
     }
 
+    /// <summary>Plays while its object is active, from the start (Unity's play on awake).</summary>
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
+        private bool _stopped;
 
-        public void Play() { isPlaying = true; }
+        public bool isPlaying { get { return !_stopped && gameObject.activeInHierarchy; } }
 
-        public void Stop() { isPlaying = false; }
+        public void Play() { _stopped = false; }
+
+        public void Stop() { _stopped = true; }
     }
 
     public class Material : Object

@@ -102,11 +102,6 @@ namespace UnityEngine
         {
             invocations.Add(new Runtime.Invocation { method = methodName, next = Time.time + time, repeat = repeatRate });
         }
-
-        public void CancelInvoke()
-        {
-            invocations.Clear();
-        }
     }
 
     public class YieldInstruction { }

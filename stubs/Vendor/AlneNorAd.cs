@@ -18,15 +18,8 @@ public class AlneNorAd : MonoBehaviour
     /// <summary>The result code a finished rewarded video reports.</summary>
     public const int VIDEO_FINISHED = 1;
 
-    private bool _bannerShown;
     private List<Action> _waiting = new List<Action>();
     private List<Action> _ready = new List<Action>();
-
-    /// <summary>Whether the banner is up (ShowBanner, until HideBanner).</summary>
-    public bool bannerShown
-    {
-        get { return _bannerShown; }
-    }
 
     public bool HasVideo(int page)
     {
@@ -51,13 +44,11 @@ public class AlneNorAd : MonoBehaviour
 
     public void ShowBanner(int position, int page)
     {
-        _bannerShown = true;
         Debug.Log("Ad: ShowBanner(" + position + ", " + page + ")");
     }
 
     public void HideBanner()
     {
-        _bannerShown = false;
         Debug.Log("Ad: HideBanner");
     }
 

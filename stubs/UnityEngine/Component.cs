@@ -13,8 +13,6 @@ namespace UnityEngine
 
         public Transform transform { get { return owner.transform; } }
 
-        public string tag { get { return owner.tag; } }
-
         public override string name
         {
             get { return owner.name; }

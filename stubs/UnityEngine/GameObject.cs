@@ -15,8 +15,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, typeof(Transform)) { }
 
         /// <summary>A GameObject whose transform is of the given type (Transform or RectTransform).</summary>

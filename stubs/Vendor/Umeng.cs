@@ -1,4 +1,4 @@
-// Stands in for the Umeng analytics SDK (Umeng.Analytics and Umeng.GA): events are recorded and logged.
+// Stands in for the Umeng analytics SDK (Umeng.Analytics and Umeng.GA): events are logged.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,9 +6,6 @@ namespace Umeng
 {
     public static class Analytics
     {
-        /// <summary>Every event sent, as "id label" or "id {key=value, ...}".</summary>
-        public static readonly List<string> Events = new List<string>();
-
         public static void Event(string eventId, string label)
         {
             Record(eventId + " " + label);
@@ -26,7 +23,6 @@ namespace Umeng
 
         private static void Record(string text)
         {
-            Events.Add(text);
             Debug.Log("Umeng.Analytics: " + text);
         }
     }
@@ -37,9 +33,6 @@ namespace Umeng
         {
             AppStore
         }
-
-        /// <summary>Every Buy and Pay sent, as text.</summary>
-        public static readonly List<string> Events = new List<string>();
 
         public static void Buy(string item, int amount, double price)
         {
@@ -53,7 +46,6 @@ namespace Umeng
 
         private static void Record(string text)
         {
-            Events.Add(text);
             Debug.Log("Umeng.GA: " + text);
         }
     }

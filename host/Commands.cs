@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The host's commands, one a line, each echoed:
-///   call [OBJECT:]Type.Method [args]   what a button's OnClick or an animation event does (a vector: X,Y,Z)
+///   call [OBJECT:]Type.Method [args]   what a button's OnClick does: a public method (a vector: X,Y,Z)
 ///   click OBJECT                       presses the Button on that object (if active and interactable)
 ///   toggle OBJECT                      flips the Toggle on that object
 ///   key KEY                            a key press (A, I, O, Escape)
@@ -97,7 +97,7 @@ public class Commands
         {
             _out.WriteLine("error: " + e.Message);
         }
-        catch (FormatException e)
+        catch (Exception e) when (e is FormatException || e is OverflowException)
         {
             _out.WriteLine("error: " + e.Message);
         }
@@ -174,15 +174,24 @@ public class Commands
         }
         Require(component != null, "no " + typeName + " in the scene");
 
-        MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+        // A purchase is answered by billing alone: its answer is no button's.
+        Require(!(type == typeof(IapManager) && methodName == "InPurchasCallBack"), "a purchase's answer comes only from billing");
+        MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
             .Where(m => m.Name == methodName && m.GetParameters().Length >= args.Length && m.GetParameters().Count(p => !p.IsOptional) <= args.Length)
             .FirstOrDefault();
-        Require(method != null, typeName + " has no method " + methodName + " taking " + args.Length + " argument(s)");
+        Require(method != null, typeName + " has no public method " + methodName + " taking " + args.Length + " argument(s)");
         ParameterInfo[] parameters = method.GetParameters();
         object[] values = new object[parameters.Length];
         for (int i = 0; i < parameters.Length; i++)
         {
-            values[i] = i < args.Length ? Parse(args[i], parameters[i].ParameterType) : parameters[i].DefaultValue;
+            try
+            {
+                values[i] = i < args.Length ? Parse(args[i], parameters[i].ParameterType) : parameters[i].DefaultValue;
+            }
+            catch (Exception e)
+            {
+                throw new HostError("argument " + (i + 1) + " (" + parameters[i].ParameterType.Name + "): " + e.Message);
+            }
         }
         try
         {

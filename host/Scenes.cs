@@ -67,7 +67,7 @@ public static class Scenes
         {
             { "vehicleSprites", bikes }, { "bikeSprites", bikes }, { "gloveSprites", GloveManager.instance._gloveInfos.Count },
             { "selectSprites", 2 }, { "typeHighLight", 3 }, { "attrBars", 3 }, { "upgradeItems", 3 },
-            { "PromotionIapSprites", 2 }, { "pointSprites", 2 }, { "imgPoints", 1 }, { "inVisibles", 0 },
+            { "PromotionIapSprites", 2 }, { "pointSprites", 2 }, { "imgPoints", 1 },
         };
     }
 
@@ -115,12 +115,22 @@ public static class Scenes
         ui.PayBackWnd.txtPayFail = b.Child<Text>(ui.PayBackWnd.transform, "txtPayFail");
         ui.PayBackWnd.txtPayFail.text = "PAYMENT FAILED";
         ui.BuyCarNeedGoldWnd = b.Child<UICommonWnd>(t, "BuyCarNeedGoldWnd", false);
+        // The bike's price shows in the buy-a-bike form only.
+        ui.BuyCarNeedGoldWnd.objBuyCar = SceneBuilder.Node("objBuyCar", ui.BuyCarNeedGoldWnd.transform);
+        ui.BuyCarNeedGoldWnd.txtBuyCar = b.Child<Text>(ui.BuyCarNeedGoldWnd.objBuyCar.transform, "txtBuyCar");
         ui.commonWnd = b.Child<UICommonWnd>(t, "commonWnd", false);
         ui.exitWnd = b.Child<UICommonWnd>(t, "exitWnd", false);
         ui.bikeWnd = b.Child<UIShowBikeWnd>(t, "bikeWnd", false);
         ui.freeBkeWnd = b.Child<UITryBikeFreeWnd>(t, "freeBkeWnd", false);
         ui.recommendWindow = b.Child<IapRecommend>(t, "recommendWindow", false);
         ui.goldPackageWindow = b.Child<IapGoldPackage>(t, "goldPackageWindow", false);
+        // Their close buttons log the close and hide the window.
+        Button closeRecommend = b.Child<Button>(ui.recommendWindow.transform, "btnCloseRecommend");
+        closeRecommend.onClick.AddListener(ui.recommendWindow.OnClose);
+        closeRecommend.onClick.AddListener(() => ui.recommendWindow.gameObject.SetActive(false));
+        Button closeGoldPackage = b.Child<Button>(ui.goldPackageWindow.transform, "btnCloseGoldPackage");
+        closeGoldPackage.onClick.AddListener(ui.goldPackageWindow.OnClose);
+        closeGoldPackage.onClick.AddListener(() => ui.goldPackageWindow.gameObject.SetActive(false));
         UILevelDifficlty diff = b.Child<UILevelDifficlty>(t, "levelDiffcultyWindow", false);
         ui.levelDiffcultyWindow = diff.gameObject;
         diff.selectToggle = b.Child<Toggle>(diff.transform, "selectToggle");
@@ -155,13 +165,15 @@ public static class Scenes
         controller.rotationCamera = b.Add<CameraOrbit>(cameraGo);
         controller.mainPanel = main;
         controller.garagePanel = garage.gameObject;
+        // The garage's "Hide" clip ends in an event that closes it.
+        EngineHost.OnClipEnd(garage.GetComponent<Animator>(), "Hide", controller.BakeToMainFromGarage);
         controller.btnPlay = b.Child<UIMover>(canvas, "btnPlay");
         controller.btnPlay.screenOrientation = ScreenOrientation.Bottom;
         controller.entryTouchPanel = SceneBuilder.Node("entryTouchPanel", canvas);
         controller.lblTouchToStart = b.Child<Text>(controller.entryTouchPanel.transform, "lblTouchToStart");
         controller.lblTouchToStart.text = "TOUCH TO START";
         b.Add<Gradient>(controller.lblTouchToStart.gameObject);
-        // A glow behind the title that spreads from nothing; UIImageFade takes its OnFade.
+        // A glow behind the title that spreads from nothing (UISpread.Start asks for no fade), with its image's UIImageFade.
         UISpread glow = b.Child<UISpread>(controller.entryTouchPanel.transform, "entryGlow");
         glow.transform.localScale = Vector3.zero;
         b.Add<UIImageFade>(glow.gameObject);
@@ -212,6 +224,7 @@ public static class Scenes
         main.BtnSetting.onClick.AddListener(main.OpenSettingWnd);
         main.BtnAdd = b.Child<MultiImageButton>(top, "BtnAdd");
         main.BtnGarage = b.Child<MultiImageButton>(main.bottomPanel.transform, "BtnGarage");
+        main.BtnGarage.onClick.AddListener(main.OpenGarage);
         main.challengeGo = b.Child<MultiImageButton>(main.gameModelPanel.transform, "challengeGo").gameObject;
         main.timeTrialGo = b.Child<MultiImageButton>(main.gameModelPanel.transform, "timeTrialGo").gameObject;
         main.moodCLevel = b.Child<TMPro.TextMeshProUGUI>(main.gameModelPanel.transform, "moodCLevel");
@@ -328,6 +341,7 @@ public static class Scenes
 
         HUD hud = b.Child<HUD>(canvas, "HUD");
         hud.ratePanel = SceneBuilder.Node("ratePanel", hud.transform, false);
+        b.Child<Button>(hud.ratePanel.transform, "btnRate").onClick.AddListener(hud.OnRate);
         UISettlement settlement = b.Child<UISettlement>(canvas, "UISettlement");
         settlement.background = hud.backGround = b.Child<UIBackground>(canvas, "settlementBackground");
         settlement.bottomButtons = Panel(b, settlement.transform, "bottomButtons", ScreenOrientation.Bottom);

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -29,6 +30,15 @@ public class HUD : MonoBehaviour
     public void ShowRate(bool show)
     {
         ratePanel.SetActive(show);
+    }
+
+    /// <summary>
+    /// The player answered the rate prompt: it closes and is held back past the days played so far.
+    /// </summary>
+    public void OnRate()
+    {
+        ShowRate(false);
+        PlayerData.instance.rateSpanPassDays = (DateTime.UtcNow - PlayerData.instance.firstStartTime).Days + 1;
     }
 
     /// <summary>

@@ -382,6 +382,7 @@ public class MainPanel : MonoBehaviour
     public void OpenGarage()
     {
         AdManager.instance.curAd.ShowBanner(AlneNorAd.TOP, AlneNorAd.PAGE_MAIN);
+        PlayerData.instance.enterGarage = true;
         SceneManager.LoadScene("Garage");
     }
 

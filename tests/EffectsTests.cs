@@ -6,7 +6,7 @@ using Xunit;
 
 public class EffectsTests
 {
-    /// <summary>Into level 1, with the random draws fixed (the scenery spawner fails on a few draws: see TreeSpawner).</summary>
+    /// <summary>Into level 1, with the random draws fixed.</summary>
     static void ToLevel()
     {
         UnityEngine.Random.InitState(7);

@@ -4,13 +4,17 @@ using Xunit;
 
 public class GarageTests
 {
-    /// <summary>A new player (1000 gold, no bike) opens the garage from the main menu.</summary>
+    /// <summary>A player past the newbie phase (1000 gold, no bike) opens the garage with the main menu's button.</summary>
     static void OpenGarage(int gold = 1000)
     {
         TestGame.Start();
         PlayerData.instance.gold = gold;
+        PlayerData.instance.newBie = false;
+        PlayerData.instance.Save();
+        TestGame.Restart();
         TestGame.ToMainMenu();
-        TestGame.Run("call UIController.OpenGaragePanel", "frames 2");
+        TestGame.Run("click BtnGarage", "seconds 1");
+        Assert.Equal(UIControlState.Garage, UIController.controlState);
     }
 
     static float Scroll()
@@ -171,7 +175,7 @@ public class GarageTests
     {
         TestGame.Start();
         TestGame.ToMainMenu();
-        TestGame.Run("call UIController.OnClickPlay", "call MainPanel.OpenGameCareer", "call Level_1:LevelNode.OnEnterLevel", "seconds 1",
+        TestGame.Run("call UIController.OnClickPlay", "call MainPanel.OpenGameCareer", "click Level_1", "seconds 1",
             "call UISettlement.OpenGarage", "seconds 1");
         Quabetec.DeformVignette vignette = TestGame.Find("EffectCamera").GetComponent<Quabetec.DeformVignette>();
         Assert.True(TestGame.Active("guideBuyMotor") && TestGame.Active("ignoreEventBg") && vignette.enabled);
@@ -194,7 +198,7 @@ public class GarageTests
         PlayerData.instance.Buy(VehicleManager.instance.GetVehicleInfo(1));
         PlayerData.instance.gold = 5000;
         TestGame.ToMainMenu();
-        TestGame.Run("call UIController.OnClickPlay", "call MainPanel.OpenGameCareer", "call Level_1:LevelNode.OnEnterLevel", "seconds 1",
+        TestGame.Run("call UIController.OnClickPlay", "call MainPanel.OpenGameCareer", "click Level_1", "seconds 1",
             "call UISettlement.GuideToGarage", "seconds 1");
         Assert.Equal("1000", TestGame.Text("txtGuidePrice"));
         Assert.True(TestGame.Active("levelUpPanel") && TestGame.Find("EffectCamera").GetComponent<Quabetec.DeformVignette>().enabled);

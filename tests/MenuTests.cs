@@ -131,11 +131,13 @@ public class MenuTests
         Assert.True(TestGame.Active("bottomPanel"));
         Assert.False(TestGame.Active("gameModelPanel"));
 
-        // Garage to modes and back, then out of the garage (its Hide animation ends in BakeToMainFromGarage).
-        TestGame.Run("call UIController.OpenGaragePanel", "seconds 1", "call UIController.OnClickPlay", "call UIController.BakeToMainFromGarage", "key Escape");
+        // The garage's button, to modes and back, then out of the garage (its Hide clip closes it).
+        TestGame.Run("click BtnGarage", "seconds 1", "call UIController.OnClickPlay", "seconds 1");
+        Assert.False(TestGame.Active("GaragePanel"));
+        TestGame.Run("key Escape");
         Assert.Equal(UIControlState.Garage, UIController.controlState);
         Assert.True(TestGame.Active("GaragePanel"));
-        TestGame.Run("key Escape", "call UIController.BakeToMainFromGarage");
+        TestGame.Run("key Escape", "seconds 1");
         Assert.Equal(UIControlState.Main, UIController.controlState);
         Assert.False(TestGame.Active("GaragePanel"));
         Assert.Empty(EngineHost.Errors);
@@ -192,8 +194,8 @@ public class MenuTests
         UIManager.instance.levelDiffcultyWindow.SetActive(false);
 
         // Speed 100 + (140 - 100) * 1 / 5 = 108, past stage 2's maxSpeed 104.
-        TestGame.Run("call UIController.OpenGaragePanel", "seconds 1", "call GaragePanel.OnLevelUp 0", "call UIController.OnClickPlay",
-            "call UIController.BakeToMainFromGarage", "call MainPanel.OpenGameCareer");
+        TestGame.Run("key Escape", "seconds 1", "key Escape", "seconds 1", "click BtnGarage", "seconds 1", "call GaragePanel.OnLevelUp 0", "call UIController.OnClickPlay", "seconds 1",
+            "call MainPanel.OpenGameCareer");
         Assert.Equal(108, PlayerData.instance.curVehicle.attr[0]);
         Assert.False(Tile(2).hardFlag.activeSelf);
         Assert.Empty(EngineHost.Errors);

@@ -191,10 +191,22 @@ public class ResultTests
     }
 
     [Fact]
-    public void RatePromptOnAWinAfterMoreThanFiveResultsFromStageThree()
+    public void RatePromptOnAWinAfterMoreThanFiveResultsIsAnsweredAndHeldBackForTheDay()
     {
-        Play(3, () => PlayerData.instance.rateFinishLevelCount = 5);
+        Play(11, () =>
+        {
+            PlayerData.instance.rateFinishLevelCount = 5;
+            PlayerData.instance.continuousPassLevelCount = 2;
+        });
         Result(true);
         Assert.True(TestGame.Active("ratePanel"));
+        Assert.False(UIManager.instance.DoubleAwardWnd.gameObject.activeSelf);
+
+        TestGame.Run("click btnRate");
+        Assert.False(TestGame.Active("ratePanel"));
+        Replay();
+        Result(true);
+        Assert.False(TestGame.Active("ratePanel"));
+        Assert.True(UIManager.instance.DoubleAwardWnd.gameObject.activeSelf);
     }
 }

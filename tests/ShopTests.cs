@@ -43,6 +43,9 @@ public class ShopTests
         Assert.True(TestGame.Active("txtPayFail") && !TestGame.Active("txtPaySucss"));
         Assert.Equal(1000, PlayerData.instance.gold);
         Assert.Equal(1, PlayerPrefs.GetInt(PlayerData.PAYFAIL + 3));
+        // Only billing answers a purchase.
+        Assert.Contains("error: ", TestGame.Run("call IapManager.InPurchasCallBack 3"));
+        Assert.Equal(1000, PlayerData.instance.gold);
 
         TestGame.Run("call PayBackWnd:UICommonWnd.OnDoSth");
         Assert.False(TestGame.Active("PayBackWnd"));
@@ -146,8 +149,14 @@ public class ShopTests
         Assert.Equal(new[] { "$ 4.99", "$ 9.99", "60000", "60" }, Texts("SpecialIapPanel", "txtPrice", "txtoldPrice", "txtCoin", "txtDiamond"));
         Assert.StartsWith("23 : 59 : ", TestGame.Text("txtSpecialTime"));
 
-        TestGame.Run("call UISpeciaIapPanel.OnClose", "seconds 1");
-        Assert.False(TestGame.Active("SpecialIapPanel"));
+        // The round runs out while its panel is open: the panel closes.
+        PlayerData.instance.specailPackageTime = DateTime.Now.AddSeconds(-1);
+        TestGame.Run("seconds 1");
+        Assert.False(PlayerData.instance.haveSpecailPackage || TestGame.Active("spacialIapObj") || TestGame.Active("SpecialIapPanel"));
+        Assert.InRange((PlayerData.instance.specailPackageTime - DateTime.Now).TotalHours, 23.9, 60);
+
+        // A round that runs out with its panel closed.
+        PlayerData.instance.haveSpecailPackage = PlayerData.instance.showSpecialIapIcon = true;
         PlayerData.instance.specailPackageTime = DateTime.Now.AddSeconds(-1);
         TestGame.Run("frames 2");
         Assert.False(PlayerData.instance.haveSpecailPackage || TestGame.Active("spacialIapObj"));
@@ -168,6 +177,8 @@ public class ShopTests
         Assert.StartsWith("01 : 59 : ", TestGame.Text("txtGoldPackageTime"));
         TestGame.Run("call MainPanel.OpenGoldPakcageIapPanel");
         Assert.Equal(new[] { "$ 2.99", "$ 5.99", "112500" }, Texts("goldPackageWindow", "txtPrice", "txtOldPrice", "txtGetGold"));
+        TestGame.Run("click btnCloseGoldPackage");
+        Assert.False(TestGame.Active("goldPackageWindow"));
 
         PlayerData.instance.goldPackageTime = DateTime.Now.AddSeconds(-1);
         TestGame.Run("frames 2");
@@ -213,6 +224,8 @@ public class ShopTests
         TestGame.Run("call IapRecommend.ShowRecommenIap");
         Assert.Equal("15", TestGame.Text("txtGetDiamond"));
         Assert.False(TestGame.Active("goldObj"));
+        TestGame.Run("click btnCloseRecommend");
+        Assert.False(TestGame.Active("recommendWindow"));
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -229,6 +242,7 @@ public class ShopTests
 
         TestGame.Run("call UIController.OpenGaragePanel", "frames 2", "call GaragePanel.BuyGold 50000 false");
         Assert.True(TestGame.Active("objBuyGold") && !TestGame.Active("objBuyCar"));
+        Assert.False(UIManager.instance.BuyCarNeedGoldWnd.txtBuyCar.gameObject.activeInHierarchy);
         Assert.Equal("$ 4.99", TestGame.Text("txtBtn"));
         TestGame.Run("call BuyCarNeedGoldWnd:UICommonWnd.OnExit");
         Assert.False(TestGame.Active("BuyCarNeedGoldWnd"));

@@ -11,9 +11,16 @@ namespace UnityEngine
         public float normalizedTime { get; internal set; }
     }
 
-    /// <summary>Every state plays a one second clip from the moment the animator is enabled.</summary>
+    /// <summary>
+    /// Every state plays a one second clip from the moment the animator is enabled. A trigger plays
+    /// its clip; when the clip ends, the event the scene gave it runs (an inactive animator stops it).
+    /// </summary>
     public class Animator : Behaviour
     {
+        internal static readonly List<Animator> playing = new List<Animator>();
+        internal Dictionary<string, System.Action> clipEvents = new Dictionary<string, System.Action>();
+        [EngineState] private System.Action _clipEvent;
+        [EngineState] private double _clipEnd;
         private float _enabledAt;
 
         public string lastTrigger { get; private set; }
@@ -34,6 +41,28 @@ namespace UnityEngine
         public void SetTrigger(string name)
         {
             lastTrigger = name;
+            if (clipEvents.TryGetValue(name, out _clipEvent))
+            {
+                _clipEnd = Runtime.time + 1;
+                playing.Remove(this);
+                playing.Add(this);
+            }
+        }
+
+        internal static void EndClips()
+        {
+            foreach (Animator animator in playing.ToArray())
+            {
+                if (animator.destroyed || !animator.gameObject.activeInHierarchy)
+                {
+                    playing.Remove(animator);
+                }
+                else if (Runtime.time + 1e-6 >= animator._clipEnd)
+                {
+                    playing.Remove(animator);
+                    animator._clipEvent();
+                }
+            }
         }
     }
 

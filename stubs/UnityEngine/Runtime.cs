@@ -343,6 +343,7 @@ namespace UnityEngine
             }
             RunPhase("FixedUpdate");
             RunPhase("Update");
+            Animator.EndClips();
             foreach (MonoBehaviour mb in Live())
             {
                 foreach (Invocation inv in mb.invocations.ToArray())
@@ -399,6 +400,7 @@ namespace UnityEngine
             created.Clear();
             prefabs.Clear();
             scenes.Clear();
+            Animator.playing.Clear();
             pendingScene = null;
             currentScene = null;
             frameCount = 0;
@@ -447,6 +449,12 @@ namespace UnityEngine
             GameObject root = Runtime.BuildDeferred(build, out made);
             Runtime.WakeAll(made);
             return root;
+        }
+
+        /// <summary>What the animation event at the end of the trigger's clip does, as the scene's clip holds it.</summary>
+        public static void OnClipEnd(Animator animator, string trigger, Action animationEvent)
+        {
+            animator.clipEvents[trigger] = animationEvent;
         }
 
         public static void LoadScene(string name) { Runtime.LoadNow(name); }

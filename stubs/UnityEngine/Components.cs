@@ -41,8 +41,10 @@ namespace UnityEngine
         public void SetTrigger(string name)
         {
             lastTrigger = name;
-            if (clipEvents.TryGetValue(name, out _clipEvent))
+            System.Action clipEvent;
+            if (clipEvents.TryGetValue(name, out clipEvent))
             {
+                _clipEvent = clipEvent;
                 _clipEnd = Runtime.time + 1;
                 playing.Remove(this);
                 playing.Add(this);

@@ -601,6 +601,13 @@ public class GaragePanel : MonoBehaviour {
 				Umeng.Analytics.Event ("PlayVideo", "ADDMONEY");
 
                 AdManager.instance.PlayVideo(AdManager.ADDMONEY_TYPE, delegate(int code) {
+                    PlayerData.instance.gold += 200;
+                    PlayerData.instance.freeCoinIntervalTime = DateTime.Now.AddMinutes(10);
+                    PlayerData.instance.totalFreeCoin++;
+                    if (PlayerData.instance.totalFreeCoin >= 5) {
+                        PlayerData.instance.totalFreeCoin = 0;
+                        PlayerData.instance.freeCoinTime = DateTime.Now;
+                    }
                 });
             } else {
                 UIManager.instance.commonWnd.Show(57, () => {

@@ -164,6 +164,19 @@ public class DailyTests
     }
 
     [Fact]
+    public void FreeCoinsByVideoFromTheGarageGive200AndStartTheWait()
+    {
+        TestGame.Start();
+        PlayerData.instance.newBie = false;
+        TestGame.ToMainMenu();
+        TestGame.Run("call UIController.OpenGaragePanel", "frames 2", "call GaragePanel.OpenFreeGolds", "call freeGoldsWnd:UICommonWnd.OnDoSth", "frames 2");
+        Assert.Equal(1200, PlayerData.instance.gold);
+        Assert.Equal("1200", TestGame.Text("txtCoin"));
+        TestGame.Run("seconds 3.1");
+        Assert.False(FreeCoinsButton());
+    }
+
+    [Fact]
     public void TheFifthFreeCoinsOfTheDayLockThemForADay()
     {
         TestGame.Start();

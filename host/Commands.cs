@@ -14,7 +14,7 @@ using UnityEngine.UI;
 ///   call [OBJECT:]Type.Method [args]   what a button's OnClick does: a public method (a vector: X,Y,Z)
 ///   click OBJECT                       presses the Button on that object (if active and interactable)
 ///   toggle OBJECT                      flips the Toggle on that object
-///   key KEY                            a key press (A, I, O, Escape)
+///   key KEY                            a key press (I, O, Escape)
 ///   mouse down|move|up X Y [button]    the mouse
 ///   frames N | seconds S               runs the game on
 ///   show | show OBJECT                 the open windows and active texts | what is drawn of one object

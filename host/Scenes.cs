@@ -359,8 +359,6 @@ public static class Scenes
         trees.treePrefab = Resources.Load<GameObject>("tree").transform;
         trees.stonePrefab = Resources.Load<GameObject>("stone").transform;
         trees.housePrefab = Resources.Load<GameObject>("house").transform;
-        // Counts that fit the 4 x 4 grid of a side: at most 14 tree pairs, a stone and a house.
-        trees.maxTreeCount = 15;
         b.Child<Gesture>(null, "GestureDetection");
         b.Child<UIFloatNumberManager>(canvas, "UIFloatNumberManager");
         b.Child<UIShaker>(canvas, "UIShaker");

@@ -272,7 +272,7 @@ public class GaragePanel : MonoBehaviour {
 				PlayerData.instance.haveSpecailPackage = true;
 				PlayerData.instance.showSpecialIapIcon = true;
 				// 重置次数
-				PlayerData.instance.totalCancelPayKey = 3;
+				PlayerData.instance.totalOpenPayKey = 3;
 				PlayerData.instance.totalCancelPayKey = 1;
 				PlayerData.instance.specailPackageTime = DateTime.Now.AddDays (1);
 				UIManager.instance.ControlBGisActive(true);

@@ -27,13 +27,12 @@ public class GestureDetection : MonoBehaviour
 			
 			if (touch.phase == TouchPhase.Began)
 				inputState = InputState.Down;
-			else if (touch.phase == TouchPhase.Ended)
+			else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 				inputState = InputState.Up;
 			else 
 				inputState = InputState.On;
 			
-			// Moved and Stationary both map to On; Canceled also maps to On, so a cancelled touch
-			// never sends an Up.
+			// Moved and Stationary both map to On; a cancelled touch ends like a lifted one.
 			theEvent = new GestureEvent(touch.position, InputType.Touch, inputState);				
 		}
 		

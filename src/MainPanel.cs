@@ -900,7 +900,7 @@ public class MainPanel : MonoBehaviour
     void ResetSpecialIapInfo()
     {
         PlayerData.instance.showSpecialIapIcon = true;
-        PlayerData.instance.totalCancelPayKey = 3;
+        PlayerData.instance.totalOpenPayKey = 3;
         PlayerData.instance.totalCancelPayKey = 1;
         PlayerData.instance.specailPackageTime = DateTime.Now.AddDays(1);
         UIManager.instance.ControlBGisActive(true);

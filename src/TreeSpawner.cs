@@ -51,8 +51,8 @@ public class TreeSpawner : MonoBehaviour {
         }
         
         // The int overload of Random.Range excludes its upper bound, so at most maxTreeCount - 1
-        // trees are rolled. Each spawned pair uses one slot per side, so more than 16 spawns on a
-        // side with the 4x4 grid makes Random.Range(0, 0) return 0 and RemoveAt throws.
+        // trees are rolled. Each spawned pair uses one slot per side; once a side's 16 slots are
+        // taken, later spawns on it are skipped.
         int tCount = Random.Range(minTreeCount, maxTreeCount);
         GameObject[] gameObjs = new GameObject[tCount * 2];
         for (int i = 0; i < tCount; i++) {
@@ -94,6 +94,9 @@ public class TreeSpawner : MonoBehaviour {
 
     GameObject Spawn(bool isRight, Transform prefab, float y) {
         Vector3 pos = isRight ? RandomRightPosition(y) : RandomLeftPosition(y);
+        if ((isRight ? _rightPositionTable.Count : _leftPositionTable.Count) == 0) {
+            return null;
+        }
 
         Transform trans = Instantiate(prefab) as Transform;
         trans.parent = transform;

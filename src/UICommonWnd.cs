@@ -112,8 +112,7 @@ public class UICommonWnd : MonoBehaviour {
         objBuyGold.SetActive(false);
         objBuyCash.SetActive(true);
         txtBtn.text = price;
-        // The gold argument goes into txtBuyCar, not txtCash or txtGold.
-        txtBuyCar.text = gold;
+        txtCash.text = gold;
         onSure = doPlay;
         onClose = doExit;
     }

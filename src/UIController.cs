@@ -112,9 +112,7 @@ public class UIController : MonoBehaviour
 				if (controlState == UIControlState.Garage) {
 						garagePanel.GetComponent<AnimationTools> ().Trigger ("Hide");
 						mainPanel.OpenGameMode ();
-				} 
-
-				if (controlState == UIControlState.Level) {
+				} else if (controlState == UIControlState.Level) {
 						// Loads the group for curLevel and does nothing if none is found.
 						LevelInfo info = LevelManager.instance.GetLevelFromGroup (PlayerData.instance.curLevel);
 						if (info != null) {

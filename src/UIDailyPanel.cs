@@ -21,10 +21,12 @@ public class UIDailyPanel : MonoBehaviour {
     }
 
     void Update() {
-        // Pressing A wipes all PlayerPrefs.
+        // In the editor, pressing A wipes all PlayerPrefs.
+        #if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.A)){
             PlayerPrefs.DeleteAll();
         }
+        #endif
     }
 
     public void OnClose() {

@@ -57,8 +57,8 @@ public class UIFloatNumber : MonoBehaviour {
         float fadeDelay = 0.3f;
         Hashtable fadeArgs = new Hashtable();
         fadeArgs.Add("easetype", iTween.EaseType.linear);
-        fadeArgs.Add("from", 1);
-        fadeArgs.Add("to", 0);
+        fadeArgs.Add("from", 1f);
+        fadeArgs.Add("to", 0f);
         fadeArgs.Add("delay", fadeDelay);
         fadeArgs.Add("time", moveTime - fadeDelay - 0.1f);
         fadeArgs.Add("onupdatetarget", this.gameObject);

@@ -31,9 +31,9 @@ public class UIShaker : MonoBehaviour
     {
         if (_shakeVal > 0)
         {
-            // With defaults the shake lasts 2 / 5 = 0.4 s; the last frame can go slightly below
-            // zero and is applied once more.
-            _shakeVal -= shakeDecay * Time.deltaTime;
+            // With defaults the shake lasts 2 / 5 = 0.4 s; the last frame stops at zero, on the
+            // origin.
+            _shakeVal = Mathf.Max(0, _shakeVal - shakeDecay * Time.deltaTime);
             _trans.position = _originPosition + UnityEngine.Random.insideUnitSphere * _shakeVal;
         }
 

@@ -35,8 +35,8 @@ public class UISpread : MonoBehaviour
 			Hashtable ht2 = new Hashtable ();
 			ht2.Add ("easetype", iTween.EaseType.easeInSine);
 			// ToOne fades 0 to 1. Any other type fades 1 to 0.
-			ht2.Add ("from", (att == AlphaTweenType.ToOne ? 0 : 1));
-			ht2.Add ("to", (att == AlphaTweenType.ToOne ? 1 : 0));
+			ht2.Add ("from", (att == AlphaTweenType.ToOne ? 0f : 1f));
+			ht2.Add ("to", (att == AlphaTweenType.ToOne ? 1f : 0f));
 			ht2.Add ("delay", delay);
 			ht2.Add ("time", animationDuration);
 			ht2.Add ("onupdatetarget", gameObject);

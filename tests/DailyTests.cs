@@ -97,7 +97,7 @@ public class DailyTests
         PlayerData.instance.continueStartDay = 2;
         TestGame.Restart();     // the same day: the streak stays at its third day
         TestGame.ToMainMenu();
-        TestGame.Run("call MainPanel.OpenDailyPanel", "seconds 1");
+        TestGame.Run("call MainPanel.OpenDailyPanel", "seconds 1", "key A");    // A key: the save stays
         Assert.True(Takeable(1) && Takeable(2) && Takeable(3));
         Assert.False(Takeable(4));
 

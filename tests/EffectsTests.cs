@@ -7,9 +7,9 @@ using Xunit;
 public class EffectsTests
 {
     /// <summary>Into level 1, with the random draws fixed.</summary>
-    static void ToLevel()
+    static void ToLevel(int seed = 7)
     {
-        UnityEngine.Random.InitState(7);
+        UnityEngine.Random.InitState(seed);
         TestGame.Run("call MainPanel.OpenGameCareer", "seconds 1", "click Level_1", "frames 1");
     }
 
@@ -126,8 +126,9 @@ public class EffectsTests
     {
         TestGame.Start();
         TestGame.ToMainMenu();
-        ToLevel();
+        ToLevel(153);   // rolls more than the 16 slots of a side: every slot is taken, the rest skipped
         Transform spawner = TestGame.Find("TreeSpawner").transform;
+        Assert.Equal(32, spawner.childCount);
         var slots = new HashSet<string>();
         int treesRight = 0, treesLeft = 0;
         for (int i = 0; i < spawner.childCount; i++)
@@ -156,6 +157,8 @@ public class EffectsTests
         Assert.InRange(TestGame.Find("entryGlow").transform.localScale.x, 0.2f, 0.4f);
         List<UIVertex> mesh = TestGame.Find("lblTouchToStart").GetComponent<Text>().BuildMesh();
         Assert.Equal("0 255", mesh[0].color.r + " " + mesh[1].color.r);
+        TestGame.Run("call UISpread.Show 0 true ToOne", "seconds 1.5");
+        Assert.InRange(Colour("entryGlow").a, 0.1f, 0.9f);
 
         TestGame.ToMainMenu();
         Assert.Equal(Vector3.zero, Pos("btnPlay"));

@@ -246,6 +246,10 @@ public class ShopTests
         Assert.Equal("$ 4.99", TestGame.Text("txtBtn"));
         TestGame.Run("call BuyCarNeedGoldWnd:UICommonWnd.OnExit");
         Assert.False(TestGame.Active("BuyCarNeedGoldWnd"));
+        UICommonWnd wnd = UIManager.instance.BuyCarNeedGoldWnd;
+        wnd.ShowBuyCash("$ 0.99", "60", null, null);
+        Assert.True(wnd.objBuyCash.activeSelf && !wnd.objBuyGold.activeSelf);
+        Assert.Equal("60", wnd.txtCash.text);
         TestGame.Run("call GaragePanel.BuyGold 50000 false", "call BuyCarNeedGoldWnd:UICommonWnd.OnDoSth", "seconds 1");
         Assert.True(TestGame.Active("txtPayFail"));
         TestGame.Run("call PayBackWnd:UICommonWnd.OnExit");

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class GoldSettlementManager : MonoBehaviour
 {
-	public const string VEHICLE_CFG = "Cfg/GoldSettlement";
+	public const string GOLD_SETTLEMENT_CFG = "Cfg/GoldSettlement";
 	private static GoldSettlementManager _instance;
 	
 	public List<GoldSettlementInfo> _goldSettlementInfoList = new List<GoldSettlementInfo>();
@@ -30,7 +30,7 @@ public class GoldSettlementManager : MonoBehaviour
 	private void LoadGoldSettlementManagerCfgs( )
 	{
 		// Columns are read in table order: int id, string name, float coefficient.
-		DataTable table = TableFileReader.ReadTableFileFromRes (VEHICLE_CFG);
+		DataTable table = TableFileReader.ReadTableFileFromRes (GOLD_SETTLEMENT_CFG);
 		for (int i = 0; i < table.rows.Count; i++) 
 		{
 			GoldSettlementInfo gInfo = new GoldSettlementInfo ();

@@ -192,13 +192,13 @@ public class GaragePanel : MonoBehaviour {
                         // Which pack sells vehicle 5 depends on whether the novice pack is still
                         // on offer; OnBuy branches on the same flag.
                         if (PlayerData.instance.noviceIap)
-                            carIapInfo = IapManager.instance.GetIapInfoFromID(21);
+                            carIapInfo = IapManager.instance.GetIapInfoFromID(IapManager.noviceID);
                         else
-                            carIapInfo = IapManager.instance.GetIapInfoFromID(35);
+                            carIapInfo = IapManager.instance.GetIapInfoFromID(IapManager.carIDFive);
                     }
 
                     else if (_curId == carten)
-                        carIapInfo = IapManager.instance.GetIapInfoFromID(40);
+                        carIapInfo = IapManager.instance.GetIapInfoFromID(IapManager.carIDten);
                     
                     txtNoviceTip.text = "$ " + carIapInfo.price;
                 }
@@ -391,7 +391,7 @@ public class GaragePanel : MonoBehaviour {
 					if(PlayerData.instance.gold >= _curVehicleCfg.gold){
 						
 						PlayerData.instance.garageIapGetKey = true;
-						IapManager.instance.InPurchasing(IapManager.instance.GetIapInfoFromID(23));
+						IapManager.instance.InPurchasing(IapManager.instance.GetIapInfoFromID(IapManager.addKeyID));
 						
 					}else{
 						

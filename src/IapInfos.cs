@@ -53,8 +53,8 @@ public class IapInfos : MonoBehaviour
     public void RefreshIapInfos()
     {
         // Key and life packages always use IAP ids 23 and 24; the double-coin offer uses id 22.
-        keyIap.GetComponent<IapNode>().Init(IapManager.instance.GetIapInfoFromID(23));
-        lifeIap.GetComponent<IapNode>().Init(IapManager.instance.GetIapInfoFromID(24));
+        keyIap.GetComponent<IapNode>().Init(IapManager.instance.GetIapInfoFromID(IapManager.addKeyID));
+        lifeIap.GetComponent<IapNode>().Init(IapManager.instance.GetIapInfoFromID(IapManager.addLifeId));
         IapInfo info1 = IapManager.instance.GetPromotionIapInfo();
         if(info1!=null)
         {
@@ -76,7 +76,7 @@ public class IapInfos : MonoBehaviour
             }
             else
             {
-                rightIap.GetComponent<IapNode>().Init(IapManager.instance.GetIapInfoFromID(22));
+                rightIap.GetComponent<IapNode>().Init(IapManager.instance.GetIapInfoFromID(IapManager.doubleCoinID));
             }
         }
         else
@@ -100,7 +100,7 @@ public class IapInfos : MonoBehaviour
             }
             else
             {
-                rightIap.GetComponent<IapNode>().Init(IapManager.instance.GetIapInfoFromID(22));
+                rightIap.GetComponent<IapNode>().Init(IapManager.instance.GetIapInfoFromID(IapManager.doubleCoinID));
                 content.GetComponent<RectTransform>().sizeDelta = new Vector2(content.GetComponent<RectTransform>().sizeDelta.x - dis, content.GetComponent<RectTransform>().sizeDelta.y);
                 midIap.transform.position = new Vector3(midIap.transform.position.x - dis / 2, midIap.transform.position.y, midIap.transform.position.z);
                 line.transform.position = new Vector3(line.transform.position.x - dis / 2, line.transform.position.y, line.transform.position.z);

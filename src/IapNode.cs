@@ -74,11 +74,11 @@ public class IapNode : MonoBehaviour
     void FixedUpdate()
     {
         // 匹配特卖 
-        if (specailIap == 23)
+        if (specailIap == IapManager.addKeyID)
         {
             txtTotalNum.text = PlayerData.instance.unlockMotorKey + string.Empty;
         }
-        else if (specailIap == 24)
+        else if (specailIap == IapManager.addLifeId)
         {
             txtTotalNum.text = PlayerData.instance.addMotorLife + string.Empty;
         }

@@ -632,7 +632,7 @@ public class UISettlement : MonoBehaviour
         PlayerData.instance.firstOnLevelFailed = true;
         UIManager.instance.ControlBGisActive(true);
         UIManager.instance.NoviceIapPanel.MoveIn(0.1f);
-        IapManager.instance.GAPackage(21, "Open", "System");
+        IapManager.instance.GAPackage(IapManager.noviceID, "Open", "System");
     }
     IEnumerator ShowSpecilPackage()
     {

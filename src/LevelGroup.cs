@@ -8,7 +8,7 @@ public class LevelGroup : MonoBehaviour
     void Start()
     {
         LevelNode[] levelNodeAry = gameObject.GetComponentsInChildren<LevelNode>(true);
-        int index = groupIndex * 10;
+        int index = groupIndex * GlobalConfig.MAX_LEVEL_COUNT_PET_PAGE;
         List<LevelInfo> levelInfoList = LevelManager.instance.GetGroupLevels(index);
 
         for (int i = 0; i < levelNodeAry.Length; ++i)
@@ -23,7 +23,7 @@ public class LevelGroup : MonoBehaviour
 
         List<LevelInfo> list = Utils.LoadXML<LevelInfo>("Cfg/CommonLevel");
 
-        if (groupIndex >= list[list.Count - 1].group/10)
+        if (groupIndex >= list[list.Count - 1].group/GlobalConfig.MAX_LEVEL_COUNT_PET_PAGE)
         {
             transform.gameObject.SetActive(false);
         }

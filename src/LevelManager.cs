@@ -6,7 +6,6 @@ public class LevelManager : MonoBehaviour
 {
     public const string LEVEL_CFG = "Cfg/CommonLevel";
     public const string LEVEL_SCENE = "Level";
-    const int GROUP_SIZE = 10;
     private static LevelManager _instance;
 
     List<LevelInfo> _levelInfos = new List<LevelInfo>();
@@ -38,7 +37,7 @@ public class LevelManager : MonoBehaviour
         List<LevelInfo> list = new List<LevelInfo>();
         for (int i = 0; i < _levelInfos.Count; i++)
         {
-            if (_levelInfos[i].group > start && _levelInfos[i].group <= start + GROUP_SIZE)
+            if (_levelInfos[i].group > start && _levelInfos[i].group <= start + GlobalConfig.MAX_LEVEL_COUNT_PET_PAGE)
             {
                 list.Add(_levelInfos[i]);
             }

@@ -76,11 +76,11 @@ public class TreeSpawner : MonoBehaviour {
 
             // Inclusive comparison over 0..9999, so houseProb 100 gives 101 chances in 10000,
             // about 1%.
-            if (Random.Range (0, 10000) <= houseProb) {
+            if (Random.Range (0, GlobalConfig.MAX_PROB_VALUE) <= houseProb) {
                 Spawn (true, housePrefab, 0);
             } 
 
-            if (Random.Range (0, 10000) <= houseProb) {
+            if (Random.Range (0, GlobalConfig.MAX_PROB_VALUE) <= houseProb) {
                 Spawn (false, housePrefab, 0);
             }
 

@@ -32,7 +32,7 @@ public class UISlider : MonoBehaviour
         else if (type == (int)PointType.Level)
         {
             System.Collections.Generic.List<LevelInfo> infos = Utils.LoadXML<LevelInfo>("Cfg/CommonLevel");
-            SetPoints(infos[infos.Count - 1].group / 10);
+            SetPoints(infos[infos.Count - 1].group / GlobalConfig.MAX_LEVEL_COUNT_PET_PAGE);
         }
     }
 

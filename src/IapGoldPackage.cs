@@ -27,8 +27,7 @@ public class IapGoldPackage:MonoBehaviour
         // Clears the flag as soon as the offer is shown, so it is offered once per setting of the
         // flag.
         PlayerData.instance.showgoldPackage = false;
-        IapInfo iapinfo = IapManager.instance.GetGoldPackageIapInfo();
-        _iapInfo = iapinfo;
+        _iapInfo = IapManager.instance.GetGoldPackageIapInfo();
         txtGetGold.text = _iapInfo.gold + string.Empty;
         txtOldPrice.text = "$ " + _iapInfo.oldPrice;
         txtPrice.text = "$ " + _iapInfo.price;

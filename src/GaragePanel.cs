@@ -168,7 +168,7 @@ public class GaragePanel : MonoBehaviour {
                 btnBuyDot.SetActive(false);
                 _curVehicle = boughtVehicle;
 				for (int i = 0; i < 3; i++) {
-                    attrBars[i].Show((int)boughtVehicle.attrLevel[i], _curVehicleCfg.startAttr[i], _curVehicleCfg.maxAttr[i], _curVehicleCfg.maxLevelAttr[i], i, false);
+                    attrBars[i].Show(boughtVehicle.attrLevel[i], _curVehicleCfg.startAttr[i], _curVehicleCfg.maxAttr[i], _curVehicleCfg.maxLevelAttr[i], i, false);
                 }
                 
                 lockPanel.SetActive(false);
@@ -488,7 +488,7 @@ public class GaragePanel : MonoBehaviour {
 
     VehicleLevelUpInfo GetLevelUpInfo(VehicleAttr attr) {
         // 获取下一个升级信息.
-        int level = (int)_curVehicle.attrLevel[(int)attr];
+        int level = _curVehicle.attrLevel[(int)attr];
         VehicleLevelUpInfo nextLevelInfo = VehicleManager.instance.GetLevelUpInfo(_curVehicleCfg.id, level + 1);
         return nextLevelInfo;
     }
@@ -567,14 +567,14 @@ public class GaragePanel : MonoBehaviour {
 		// Linear interpolation with integer division: start 10, max 50, max level 8 at level 3
 		// gives 10 + 40 * 3 / 8 = 25. The multiplication runs before the division to keep
 		// precision.
-		_curVehicle.attr[attrIndex] = _curVehicleCfg.startAttr[attrIndex] + (_curVehicleCfg.maxAttr[attrIndex] - _curVehicleCfg.startAttr[attrIndex]) * (int)_curVehicle.attrLevel[attrIndex] / _curVehicleCfg.maxLevelAttr[attrIndex];
+		_curVehicle.attr[attrIndex] = _curVehicleCfg.startAttr[attrIndex] + (_curVehicleCfg.maxAttr[attrIndex] - _curVehicleCfg.startAttr[attrIndex]) * _curVehicle.attrLevel[attrIndex] / _curVehicleCfg.maxLevelAttr[attrIndex];
 
         PlayerData.instance.Save();
 
 		Refresh (_curId);
 
         VehicleInfo boughtInfo = PlayerData.instance.GetBoughtVehicle(_curId);
-        attrBars[attrIndex].Show((int)boughtInfo.attrLevel[attrIndex], _curVehicleCfg.startAttr[attrIndex], _curVehicleCfg.maxAttr[attrIndex], _curVehicleCfg.maxLevelAttr[attrIndex], attrIndex, true);
+        attrBars[attrIndex].Show(boughtInfo.attrLevel[attrIndex], _curVehicleCfg.startAttr[attrIndex], _curVehicleCfg.maxAttr[attrIndex], _curVehicleCfg.maxLevelAttr[attrIndex], attrIndex, true);
 
 
 	}

@@ -196,7 +196,7 @@ public class IapManager : MonoBehaviour
         int needGold = 0; 
             if (bestBikeId == VehicleManager.instance._vehicleInfos.Count)
             {
-                int upLevel = (int)bestBikeInfo.attrLevel[0];
+                int upLevel = bestBikeInfo.attrLevel[0];
                  VehicleLevelUpInfo levelUpInfo = VehicleManager.instance.GetLevelUpInfo(bestBikeId, upLevel + 1);
                  if (levelUpInfo != null)
                  {

@@ -707,7 +707,7 @@ public class MainPanel : MonoBehaviour
 
                 // Random.Range with ints excludes 4, so the next round of the special offer waits
                 // 24, 36, 48 or 60 hours.
-                int timeAddAmount = (int)(UnityEngine.Random.Range(0, 4) + 2) * 12;
+                int timeAddAmount = (UnityEngine.Random.Range(0, 4) + 2) * 12;
                 PlayerData.instance.specailPackageTime = DateTime.Now.AddHours(timeAddAmount);
                 //特惠礼包推送
                 SetSpecialIapNotification();

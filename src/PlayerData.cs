@@ -206,7 +206,7 @@ public class PlayerData
             if (PlayerPrefs.HasKey(FIRST_START_TIME_KEY))
             {
                 long temp = long.Parse(PlayerPrefs.GetString(FIRST_START_TIME_KEY));
-                return DateTime.FromFileTimeUtc((long)temp);
+                return DateTime.FromFileTimeUtc(temp);
             }
             else
             {
@@ -234,7 +234,7 @@ public class PlayerData
             if (PlayerPrefs.HasKey(LAST_START_TIME_KEY))
             {
                 long temp = long.Parse(PlayerPrefs.GetString(LAST_START_TIME_KEY));
-                return DateTime.FromFileTimeUtc((long)temp);
+                return DateTime.FromFileTimeUtc(temp);
             }
             else
             {
@@ -259,7 +259,7 @@ public class PlayerData
             if (PlayerPrefs.HasKey(SPECAIL_PACKAGE_TIME_KEY))
             {
                 long temp = long.Parse(PlayerPrefs.GetString(SPECAIL_PACKAGE_TIME_KEY));
-                return DateTime.FromFileTime((long)temp);
+                return DateTime.FromFileTime(temp);
             }
             else
             {
@@ -295,7 +295,7 @@ public class PlayerData
             if (PlayerPrefs.HasKey(FREE_COIN_TIME_KEY))
             {
                 long temp = long.Parse(PlayerPrefs.GetString(FREE_COIN_TIME_KEY));
-                return DateTime.FromFileTime((long)temp);
+                return DateTime.FromFileTime(temp);
             }
             else
             {
@@ -314,7 +314,7 @@ public class PlayerData
             if (PlayerPrefs.HasKey(FREE_COIN_INTERVAL_TIME_KEY))
             {
                 long temp = long.Parse(PlayerPrefs.GetString(FREE_COIN_INTERVAL_TIME_KEY));
-                return DateTime.FromFileTime((long)temp);
+                return DateTime.FromFileTime(temp);
             }
             else
             {
@@ -960,7 +960,7 @@ public class PlayerData
             if (PlayerPrefs.HasKey(Gold_PACKAGE_TIME_KEY))
             {
                 long temp = long.Parse(PlayerPrefs.GetString(Gold_PACKAGE_TIME_KEY));
-                return DateTime.FromFileTime((long)temp);
+                return DateTime.FromFileTime(temp);
             }
             else
             {

@@ -98,7 +98,7 @@ public class TreeSpawner : MonoBehaviour {
             return null;
         }
 
-        Transform trans = Instantiate(prefab) as Transform;
+        Transform trans = Instantiate(prefab);
         trans.parent = transform;
         
         // The chosen slot overrides the random position computed above; only the slot's x and z

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Daily prizes and the login streak (job 13); free coins by video and the video button (job 14).</summary>
+/// <summary>Daily prizes and the login streak; free coins by video and the video button.</summary>
 public class DailyTests
 {
     static UIDailyItem Row(int day)

@@ -36,15 +36,15 @@ public class Language
 
         for (int r = 0; r < table.rows.Count; r++)
         {
-            LanguageInfo mapInfo = new LanguageInfo();
+            LanguageInfo languageInfo = new LanguageInfo();
             int c = 0;
 
-            mapInfo.id = table.GetInt(r, c++, 0);
+            languageInfo.id = table.GetInt(r, c++, 0);
             for (int i = 0; i < (int)LaunguageType.NUMTYPE; ++i)
             {
-                mapInfo.contents[i] = table.GetString(r, c++, string.Empty);
+                languageInfo.contents[i] = table.GetString(r, c++, string.Empty);
             }
-            _infos.Add(mapInfo);
+            _infos.Add(languageInfo);
         }
     }
 
@@ -54,15 +54,15 @@ public class Language
 
         for (int r = 0; r < table.rows.Count; r++)
         {
-            LanguageInfo mapInfo = new LanguageInfo();
+            LanguageInfo languageInfo = new LanguageInfo();
             int c = 0;
 
-            mapInfo.id = table.GetInt(r, c++, 0);
+            languageInfo.id = table.GetInt(r, c++, 0);
             for (int i = 0; i < (int)LaunguageType.NUMTYPE; ++i)
             {
-                mapInfo.contents[i] = table.GetString(r, c++, string.Empty);
+                languageInfo.contents[i] = table.GetString(r, c++, string.Empty);
             }
-            _tipsInfos.Add(mapInfo);
+            _tipsInfos.Add(languageInfo);
         }
     }
 
